@@ -222,9 +222,10 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>One frame of Time.deltaTime: Start, physics, Update, Invoke, coroutines, OnGUI, then
-		/// the level load, the destroys and the quit that the frame asked for.</summary>
-		public static void Frame()
+		/// <summary>One frame of Time.deltaTime: Start, the UI's input (a tk2dUIItem click, say), Update,
+		/// Invoke, coroutines, OnGUI, then the level load, the destroys and the quit that the frame asked
+		/// for.</summary>
+		public static void Frame(Action ui = null)
 		{
 			inFrame = true;
 			frameCount++;
@@ -237,6 +238,7 @@ namespace UnityEngine
 					b.Send("Start");
 				}
 			}
+			if (ui != null) ui();
 			foreach (MonoBehaviour b in Behaviours())
 				if (b.started && Live(b)) b.Send("Update");
 			foreach (Waiting w in invokes.Where(Due).OrderBy(w => w.at).ToArray())
