@@ -1,6 +1,6 @@
 // Stand-in for what the Unity 4 player does around the scripts (not Unity's code): it keeps the live
 // objects, sends the scripts' messages, loads the scenes that a host registers, and runs the frame loop
-// with its input, Invoke and coroutines. A host (the example, the tests) drives it.
+// with its input, Invoke, coroutines and 2D physics (Physics2D.cs). A host (the example, the tests) drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -65,7 +65,7 @@ namespace UnityEngine
 			if (Live(b)) b.Send("OnEnable");
 		}
 
-		static bool Live(MonoBehaviour b)
+		internal static bool Live(MonoBehaviour b)
 		{
 			return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 		}
@@ -222,7 +222,7 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>One frame of Time.deltaTime: Start, the UI's input (a tk2dUIItem click, say), Update,
+		/// <summary>One frame of Time.deltaTime: Start, 2D physics, the UI's input (a tk2dUIItem click, say), Update,
 		/// Invoke, coroutines, OnGUI, then the level load, the destroys and the quit that the frame asked
 		/// for.</summary>
 		public static void Frame(Action ui = null)
@@ -238,6 +238,7 @@ namespace UnityEngine
 					b.Send("Start");
 				}
 			}
+			Physics2D.Step();
 			if (ui != null) ui();
 			foreach (MonoBehaviour b in Behaviours())
 				if (b.started && Live(b)) b.Send("Update");
