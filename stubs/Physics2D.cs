@@ -53,12 +53,12 @@ namespace UnityEngine
 			touching = now;
 		}
 
+		/// <summary>Sends the message to the behaviours of both objects, each told of the other.</summary>
 		static void Tell(string message, Collider2D a, Collider2D b)
 		{
-			foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToArray())
-				if (Engine.Live(m)) m.Send(message, new Collision2D { gameObject = b.gameObject });
-			foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToArray())
-				if (Engine.Live(m)) m.Send(message, new Collision2D { gameObject = a.gameObject });
+			foreach ((GameObject to, GameObject other) in new[] { (a.gameObject, b.gameObject), (b.gameObject, a.gameObject) })
+				foreach (MonoBehaviour m in to.components.OfType<MonoBehaviour>().ToArray())
+					if (Engine.Live(m)) m.Send(message, new Collision2D { gameObject = other });
 		}
 
 		/// <summary>How deep a reaches into b (below zero: how far apart), and the way out for a. Each
