@@ -102,21 +102,20 @@ public class EasySDK : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Starts true because the first pause event after launch is taken as going to the background.
+	/// Whether the app is in the background, as the last pause event said.
 	/// </summary>
-	private bool isPause = true;
+	private bool isPause = false;
 	/// <summary>
-	/// Takes no pause flag and flips a toggle instead, so an extra or missed event leaves pause and
-	/// resume swapped from then on.
+	/// Follows the pause flag of each event, so an extra event at launch reports the same state again.
 	/// </summary>
-	void OnApplicationPause()
+	void OnApplicationPause(bool pauseStatus)
 	{
+		isPause = pauseStatus;
 		if(isPause){
 			UmengController.onPause();
 		}else{
 			UmengController.onResume(umengAppKey,UmengController.channel);
 		}
-		isPause = !isPause;
 	}
 
 	void OnApplicationQuit()

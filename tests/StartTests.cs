@@ -71,6 +71,8 @@ public class StartTests : Fresh
 		Assert.True(init >= 0 && init < level && level < resume);
 		Assert.Contains("Android: currentActivity.initShare(\"YOUR_UMENG_APP_KEY\", \"分享标题\", \"分享内容\", \"http://www.game-site.example\", True, True, True)", launch);
 
+		Program.Run("resume");	// an extra event, as some platforms send at launch
+		Assert.DoesNotContain(agent + "onPause", Printed());
 		Program.Run("pause");
 		Assert.Contains(agent + "onPause(currentActivity)", Printed());
 		Program.Run("resume");
