@@ -209,8 +209,9 @@ public class SDKUtil
 		if(shareimg != null)
 		{
 			string shareimgpath = Application.dataPath + "/Plugins/Android/res/drawable-ldpi/shareimg.jpg";
+			byte[] png = shareimg.EncodeToPNG();
 			BinaryWriter writer = new BinaryWriter(new FileStream(shareimgpath, FileMode.Create));
-			writer.Write(shareimg.EncodeToPNG());
+			writer.Write(png);
 			writer.Flush ();
 			writer.Close();
 			Debug.Log("commit succuss");
