@@ -102,16 +102,11 @@ public class EasySDK : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Whether the app is in the background, as the last pause event said.
-	/// </summary>
-	private bool isPause = false;
-	/// <summary>
 	/// Follows the pause flag of each event, so an extra event at launch reports the same state again.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus)
 	{
-		isPause = pauseStatus;
-		if(isPause){
+		if(pauseStatus){
 			UmengController.onPause();
 		}else{
 			UmengController.onResume(umengAppKey,UmengController.channel);
