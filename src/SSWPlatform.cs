@@ -18,6 +18,8 @@ public class SSWPlatform {
 		AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject obj = pluginClass.GetStatic<AndroidJavaObject>("currentActivity");
 		obj.Call("SSWUpdateScore",score);
+		obj.Dispose();
+		pluginClass.Dispose();
 	}
 
 	public static void ShowRank()
