@@ -26,7 +26,7 @@ public class CubeControl : MonoBehaviour {
 	public bool onLeft,onRight;
 	public bool clickable;
 	public bool dead;
-	private int rotateAngel;
+	private int rotateAngle;
 
 	void Awake()
 	{
@@ -52,8 +52,8 @@ public class CubeControl : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		// rotateAngel is still 0 on first enable, so this spins to the current angle.
-		iTween.RotateTo(empryObj, iTween.Hash("z", cubeTrans.eulerAngles.z + rotateAngel, "time", rotateTime, "easetype", "linear"));
+		// rotateAngle is still 0 on first enable, so this spins to the current angle.
+		iTween.RotateTo(empryObj, iTween.Hash("z", cubeTrans.eulerAngles.z + rotateAngle, "time", rotateTime, "easetype", "linear"));
 	}
 
 	void Update () {
@@ -151,14 +151,14 @@ public class CubeControl : MonoBehaviour {
 		// Range(0, 2) on ints excludes 2, so the turn is 90 or 180 degrees with equal odds.
 		if(UnityEngine.Random.Range(0, 2) == 0) 
 		{
-			rotateAngel = 90;
+			rotateAngle = 90;
 		}
 		else
 		{
-			rotateAngel = 180;
+			rotateAngle = 180;
 		}
 
-		iTween.RotateTo(cubeImage, iTween.Hash("z", cubeTrans.eulerAngles.z + rotateAngel, "time", rotateTime, "easetype", "linear"));
+		iTween.RotateTo(cubeImage, iTween.Hash("z", cubeTrans.eulerAngles.z + rotateAngle, "time", rotateTime, "easetype", "linear"));
 	}
 
 	void HitEnemy()
