@@ -149,7 +149,7 @@ public class CubeControl : MonoBehaviour {
 	void TurnAround()
 	{
 		// Range(0, 2) on ints excludes 2, so the turn is 90 or 180 degrees with equal odds.
-		if(UnityEngine.Random.Range(0, 2) == 0) 
+		if(Random.Range(0, 2) == 0) 
 		{
 			rotateAngle = 90;
 		}
