@@ -119,9 +119,7 @@ public class DropEnemyControl : MonoBehaviour {
 
 	void SelectKind()
 	{
-		int myInt = Random.Range(0, 2);
-
-		if(myInt == 0)
+		if(Random.Range(0, 2) == 0)
 		{
 			thisSp.SetSprite("Point");
 			thisSp.scale = boxScale;

@@ -53,8 +53,7 @@ public class Enemycontrol : MonoBehaviour {
 
 	void SelectKind()
 	{
-		int myInt = Random.Range(0, 2);
-		if(myInt == 0)
+		if(Random.Range(0, 2) == 0)
 		{
 			enemySp.SetSprite("Circle");
 			enemySp.scale = circleScale;
