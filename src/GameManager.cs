@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour
 		dropEnemy.transform.position = new Vector3 (0f, 8f, -5f);
 		dec.enabled = false;
 		dec.shineCount = 0;
-		redLine.GetComponent<tk2dSprite> ().scale = Vector3.zero;
+		redLine.scale = Vector3.zero;
 		dec.preparing = false;
 
 		cube.GetComponentInChildren<MeshRenderer>().enabled = true;
